@@ -44,6 +44,7 @@ public class SmoothFollow : MonoBehaviour
     }
 
     private void LookAtSmooth(){
+        if (GetComponent<SmoothLookAt>()) { GetComponent<SmoothLookAt>().LookAtSmooth(target); }
     }
 
     void LateUpdate()

@@ -91,6 +91,11 @@ public class VehicleController : MonoBehaviour
 	bool isGoingForward;
 	bool isGoingReverse;
 
+	// Read by VehicleGUI: the gear (1 forward, -1 reverse), the driven wheels' rpm and the speed in km/h.
+	public int		currentGear = 1;
+	public float	motorRPM;
+	public float	speed;
+
 	void  Start (){
 
 		// timeScale is global and carries over between scenes, so it is reset here before any
@@ -476,6 +481,9 @@ public class VehicleController : MonoBehaviour
 				// rate.
 				wheel.Rotate( GetCollider(0).rpm * 6f * Time.deltaTime, 0, 0);
 			}
+			speed = rigidbody.velocity.magnitude * 3.6f;
+			currentGear = isForwardGear ? 1 : -1;
+			motorRPM = Mathf.Abs(GetCollider(2).rpm + GetCollider(3).rpm) / 2;
 			// Collisions are turned back on once 0.5 s have passed since timeToCollide.
 			if(Time.timeSinceLevelLoad - timeToCollide > 0.5f && isCollisionEnable ==  false){
 				isCollisionEnable = true;

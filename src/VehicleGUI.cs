@@ -18,7 +18,7 @@ public class VehicleGUI : MonoBehaviour {
 	
 	void OnGUI () {
 		
-		VehicleControl tempVehicle = transform.GetComponent<VehicleControl>();
+		VehicleController tempVehicle = transform.GetComponent<VehicleController>();
 		
 		gearst = tempVehicle.currentGear;
 		
