@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name = "";
+        public virtual string name { get; set; } = "";
         public static implicit operator bool(Object o) => o != null;
         public override string ToString() => name;
     }
@@ -44,6 +44,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
         public Component GetComponent(string type) => gameObject.components.FirstOrDefault(c => c.GetType().Name == type);
