@@ -12,6 +12,8 @@ public class GameTests
     {
         PlayerPrefs.DeleteAll();
         Application.platform = RuntimePlatform.WindowsEditor;
+        Input.touches.Clear();
+        Input.SetMouseButton(false);
         Advertisement.gameId = null;
         Advertisement.shown = AdsTest.interstitialsLoaded = 0;
         Scenes.Register();
