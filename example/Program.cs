@@ -90,7 +90,7 @@ public static class Program
             if (o.GetComponent<SpriteRenderer>() is SpriteRenderer sprite) what += " sprite " + sprite.sprite;
             if (o.GetComponent<Button>() is Button button) what += button.enabled ? " enabled" : " disabled";
             if (o.GetComponent<WheelCollider>() is WheelCollider w) what += $" motor {w.motorTorque} brake {w.brakeTorque} steer {w.steerAngle}";
-            if (o.GetComponent<AudioSource>() is AudioSource a) what += $" sound {a.clip} pitch {a.pitch:0.00} " + (a.isPlaying ? "playing" : "silent");
+            if (o.GetComponent<AudioSource>() is AudioSource a) what += $" sound {a.clip} pitch {a.pitch:0.00} " + (a.isPlaying ? "playing" : "silent") + (a.lastOneShot ? " last shot " + a.lastOneShot : "");
             if (o.transform.eulerAngles.sqrMagnitude > 0.01f) what += " turned " + o.transform.eulerAngles;
             if (o.GetComponent<SmoothLookAt>() is SmoothLookAt look) what += $" target {look.target} at {o.transform.position}";
             Console.WriteLine("  " + o.name + what);

@@ -146,6 +146,7 @@ public static class Scenes
             v.gearReverse = new Sprite { name = "reverse" };
             v.hcamera = hud;
             v.hornButton = horn;
+            v.hornSound = new AudioClip { name = "horn" };
             var gui = truck.AddComponent<VehicleGUI>();
             gui.arrow = new Texture2D { name = "arrow" };
             gui.tachoMeter = new Texture2D { name = "tachometer" };

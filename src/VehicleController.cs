@@ -238,7 +238,7 @@ public class VehicleController : MonoBehaviour
 					// press frame, so a held click toggles the gear once.
 					if(Input.GetMouseButton(0))
 					{
-						if(hit.collider.gameObject == hornButton && EngineStart == false){
+						if(hit.collider.gameObject == hornButton && EngineStart == true){
 							audio.PlayOneShot(hornSound);
 						}
 						if(hit.collider.gameObject == GasPad)
@@ -319,7 +319,7 @@ public class VehicleController : MonoBehaviour
 							{
 			                    if(touch.phase == TouchPhase.Began)
 			                    {
-									if(hit.collider.gameObject == hornButton  && StartTheCar == true){
+									if(hit.collider.gameObject == hornButton  && EngineStart == true){
 										audio.PlayOneShot(hornSound);
 									}
 									if(hit.collider.gameObject == GasPad)

@@ -175,7 +175,7 @@ public void Play(){
 
 		// The score must be strictly greater than the price. A score equal to the price falls
 		// through to the locked dialog. Both vehicles share the overlay lockedBuses[0].
-		if(_currentID == 1 && PlayerPrefs.GetInt("totalScore") > bus2Price)
+		if(_currentID == 1 && PlayerPrefs.GetInt("Vehicle2") == 0 && PlayerPrefs.GetInt("totalScore") > bus2Price)
 		{
 			PlayerPrefs.SetInt("totalScore", PlayerPrefs.GetInt("totalScore") - bus2Price );
 			totalEarning			=  PlayerPrefs.GetInt("totalScore");
@@ -183,7 +183,7 @@ public void Play(){
 			lockedBuses[0].SetActive(false);
 			isVehicleLocked = false;
 		}
-		else if(_currentID == 2 && PlayerPrefs.GetInt("totalScore") > bus3Price)
+		else if(_currentID == 2 && PlayerPrefs.GetInt("Vehicle3") == 0 && PlayerPrefs.GetInt("totalScore") > bus3Price)
 		{
 			PlayerPrefs.SetInt("totalScore", PlayerPrefs.GetInt("totalScore") - bus3Price );
 			totalEarning			=  PlayerPrefs.GetInt("totalScore");
@@ -193,8 +193,8 @@ public void Play(){
 		}
 		else
 		{
-			// Any failed unlock, including on index 0, shows the dialog and blocks browsing until
-			// ButtonOK.
+			// Any failed unlock, including on index 0 or on an owned vehicle, shows the dialog and
+			// blocks browsing until ButtonOK.
 			AdsTest.LoadAdmobIntertitial();
 			diaBusLocked.SetActive(true);
 			isBusLocked	= true;
@@ -205,7 +205,7 @@ public void Play(){
 		isBusLocked	= false;
 	}
 	void setLocks(){
-		if(_currentID == 0)
+		if(_currentID == 0 || PlayerPrefs.GetInt("Vehicle" + (_currentID + 1)) != 0)
 		{
 			lockedBuses[0].SetActive(false);
 			isVehicleLocked = false;

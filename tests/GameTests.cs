@@ -68,10 +68,12 @@ public class GameTests
     [Fact]
     public void UnlockingPaysFromTheSavedScore()
     {
-        PlayerPrefs.SetInt("totalScore", 600);
+        PlayerPrefs.SetInt("totalScore", 1200);
         Start(1);
-        Play("tap Next", "tap Unlock");
-        Assert.Equal((100, 1, "100"), (PlayerPrefs.GetInt("totalScore"), PlayerPrefs.GetInt("Vehicle2"), Text("TotalCash")));
+        Play("tap Next", "tap Unlock", "tap Unlock");
+        Assert.Equal((700, 1, "700"), (PlayerPrefs.GetInt("totalScore"), PlayerPrefs.GetInt("Vehicle2"), Text("TotalCash")));
+        Assert.Null(Find("Locked"));
+        Play("tap OK", "tap Next", "tap Previous");
         Assert.Null(Find("Locked"));
         Play("tap Play");
         Assert.Equal(2, Application.loadedLevel);
@@ -159,6 +161,8 @@ public class GameTests
         Assert.Equal(-300f, Motor(2));
         Play("release", "press GearPad", "release");
         Assert.Equal("reverse", Find("GearPad").GetComponent<SpriteRenderer>().sprite.name);
+        Play("press Horn", "release");
+        Assert.Equal("horn", Truck.carIdle_audio.lastOneShot.name);
         Truck.Pause(true);
         Play("wait 1");
         Assert.Equal((1800f, 1800f, 1800f, 1800f, 0f), (Brake(0), Brake(1), Brake(2), Brake(3), Motor(2)));
@@ -179,6 +183,8 @@ public class GameTests
         Assert.Equal(-300f, Motor(2));
         Play("release", "press GearPad", "release");
         Assert.False(Truck.isForwardGear);
+        Play("press Horn", "release");
+        Assert.Equal("horn", Truck.carIdle_audio.lastOneShot.name);
     }
 
     [Fact]
