@@ -45,7 +45,7 @@ public class VehicleController : MonoBehaviour
 	public float			totalRotation;
 	private bool			reachedMaxRotation;
 	private bool			isMouseUp=false;
-	private int 			platform;
+	private RuntimePlatform	platform;
 	private RaycastHit		hitt;
 	public 	int				i=0;
 	private RaycastHit		hit, hit2;
@@ -117,9 +117,8 @@ public class VehicleController : MonoBehaviour
 		apply_gas = false;
 		apply_brakes = false;
 
-		// The platform is kept as the raw enum number and compared against numbers below to pick
-		// mouse or touch input.
-		platform = (int)Application.platform;
+		// The platform is kept and compared below to pick mouse or touch input.
+		platform = Application.platform;
 
 		carscript =(VehicleController) transform.GetComponent("VehicleController");
 
@@ -217,7 +216,7 @@ public class VehicleController : MonoBehaviour
 			Touch touch;
 			int touchCount = Input.touchCount;
 			if (touchCount == 0) {
-				if (platform == 11 || platform == 8)
+				if (platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer)
 				{
 					power			= 0;
 					brake 			= 0;
@@ -228,8 +227,8 @@ public class VehicleController : MonoBehaviour
 				
 			}
 			touchDown = false;
-			// Platforms 0 and 7 use the mouse path. Every other platform uses the touch path.
-			if(platform == 0 || platform == 7)
+			// The Mac and Windows editors use the mouse path. Every other platform uses the touch path.
+			if(platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor)
 			{
 				ray = hcamera.ScreenPointToRay(Input.mousePosition);
 				if(Physics.Raycast(ray, out hit))
