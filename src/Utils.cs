@@ -17,12 +17,12 @@ public class Utils {
 	
 	public static float getX(float valX){
 		float val = valX / 800 * 100.0f;
-		return val / 100.0f * (float)Screen.width;
+		return val / 100.0f * Screen.width;
 	}
 	
 	public static float getY(float valY){
 		float val = valY / 480 * 100.0f;
-		return val / 100.0f * (float)Screen.height;
+		return val / 100.0f * Screen.height;
 	}
 	
 	public bool isBackKeyPressed(){

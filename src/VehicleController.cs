@@ -131,19 +131,16 @@ public class VehicleController : MonoBehaviour
 		// sits at 1600 - 140 = 1460 px.
 		screenPoint.x = Screen.width - Utils.getX(70);
 		//getting actual world postion using new Screen position
-		Vector3 vv = hcamera.ScreenToWorldPoint(screenPoint);
-		//Applying new position to RS pad so it set its position properly after every resulotion changes.
-		GasPad.transform.position = vv;
+		//Applying new position to gas pad so it set its position properly after every resulotion changes.
+		GasPad.transform.position = hcamera.ScreenToWorldPoint(screenPoint);
 		
 		screenPoint = hcamera.WorldToScreenPoint(BreakPad.transform.position);
 		screenPoint.x = Screen.width - Utils.getX(180);
-		vv = hcamera.ScreenToWorldPoint(screenPoint);
-		BreakPad.transform.position = vv;
+		BreakPad.transform.position = hcamera.ScreenToWorldPoint(screenPoint);
 
 		screenPoint = hcamera.WorldToScreenPoint(GearPad.transform.position);
 		screenPoint.x = Screen.width - Utils.getX(80);
-		vv = hcamera.ScreenToWorldPoint(screenPoint); 
-		GearPad.transform.position = vv;
+		GearPad.transform.position = hcamera.ScreenToWorldPoint(screenPoint);
 
 		// With the default stored steer of 15, the divider is 270 / 15 = 18.
 		divider = 270f/PlayerPrefs.GetInt("steer", 15);
@@ -367,7 +364,7 @@ public class VehicleController : MonoBehaviour
 			            	ray = hcamera.ScreenPointToRay(touch.position);
 			                if(Physics.Raycast(ray, out  hit) && hit.collider.gameObject == GasPad)
 							{
-								touchDown=true;;
+								touchDown=true;
 								break;
 							}
 						}
@@ -426,7 +423,7 @@ public class VehicleController : MonoBehaviour
 
 			// power ends up as ±0.6 times enginePower. For example, enginePower 500 gives a motor
 			// torque of ±300.
-			power = power * enginePower * 1;
+			power = power * enginePower;
 
 			GetCollider(0).steerAngle =  steer;
 			GetCollider(1).steerAngle =  steer;
