@@ -8,7 +8,7 @@ public class VehicleGUI : MonoBehaviour {
 	
 	public GUISkin TachometerSkin;
 	private float thisAngle = -150.0f;
-	private int gearst;
+	private int gear;
 	
 	public Texture2D shiftGUI;
 	public Texture2D barShiftGUI;
@@ -20,7 +20,7 @@ public class VehicleGUI : MonoBehaviour {
 		
 		VehicleController tempVehicle = transform.GetComponent<VehicleController>();
 		
-		gearst = tempVehicle.currentGear;
+		gear = tempVehicle.currentGear;
 		
 		// Needle angle is motorRPM/20 - 175, so 0 rpm gives -175 degrees and 3000 rpm gives -25;
 		// the clamp keeps it within -180..90.
@@ -56,10 +56,10 @@ public class VehicleGUI : MonoBehaviour {
 		
 		// Below 1 km/h the gear shows N whatever the gear; a non-positive gear while moving shows
 		// R.
-		if (gearst > 0 && tempVehicle.speed > 1.0f){
+		if (gear > 0 && tempVehicle.speed > 1.0f){
 			
 			GUI.color = Color.green;
-			GUI.Label(new Rect(175, 185, 250, 250), "" + gearst );
+			GUI.Label(new Rect(175, 185, 250, 250), "" + gear );
 		}
 		
 		else if (tempVehicle.speed > 1.0f){
